@@ -27,6 +27,7 @@ namespace GameJam
 
         static void Main()
         {
+            AppDomain.CurrentDomain.AssemblyResolve += ResolveAssembly;
             StartGame();
         }
 

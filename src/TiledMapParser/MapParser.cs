@@ -222,4 +222,83 @@ namespace TiledMapParser
 			return "Object: " + Name + " ID: " + ID + " Type: " + Type + " coordinates: (" + X + "," + Y + ") dimensions: (" + Width + "," + Height + ")\n";
 		}
 	}
+
+	[XmlRoot("map")]
+	public class Map
+	{
+		[XmlElement("tileset")]
+		public TileSet[] TileSets;
+
+		[XmlElement("layer")]
+		public Layer[] Layers;
+
+		[XmlElement("objectgroup")]
+		public ObjectGroup[] ObjectGroups;
+
+		[XmlElement("imagelayer")]
+		public ImageLayer[] ImageLayers;
+	}
+
+	[XmlRoot("tileset")]
+	public class TileSet
+	{
+		[XmlAttribute("columns")]
+		public int Columns;
+
+		[XmlAttribute("tilecount")]
+		public int TileCount;
+
+		[XmlElement("image")]
+		public Image Image;
+
+		public int Rows
+		{
+			get { return TileCount / Columns; }
+		}
+	}
+
+	[XmlRoot("image")]
+	public class Image
+	{
+		[XmlAttribute("source")]
+		public string FileName;
+
+		public override string ToString()
+		{
+			return FileName;
+		}
+	}
+
+	[XmlRoot("data")]
+	public class Data
+	{
+		/// <summary>
+		/// The element's text: for a CSV layer, one line of comma separated tile numbers per row.
+		/// </summary>
+		[XmlText]
+		public string innerXML;
+
+		public override string ToString()
+		{
+			return innerXML;
+		}
+	}
+
+	[XmlRoot("property")]
+	public class Property
+	{
+		[XmlAttribute("name")]
+		public string Name;
+
+		[XmlAttribute("type")]
+		public string Type;
+
+		[XmlAttribute("value")]
+		public string Value;
+
+		public override string ToString()
+		{
+			return Name + " (" + Type + "): " + Value + "\n";
+		}
+	}
 }

@@ -133,8 +133,8 @@ public class Level : GameObject
 			AddChild (isoLine [line]);
 		}
 
-		for (int first=0; first<rows; first++) {
-			for (int second=0; second<cols; second++) {
+		for (int first=0; first<cols; first++) {
+			for (int second=0; second<rows; second++) {
 				for (int z=0; z<numGrids; z++) {
 					if (grids [z] [first, second] != 0) {
 						WaveTile waveTile = new WaveTile (mapModel, first, second, z, "assets/"+levelMap.TileSets[0].Image.FileName, levelMap.TileSets[0].Columns, levelMap.TileSets[0].Rows);

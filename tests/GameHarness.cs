@@ -9,18 +9,18 @@ using Xunit;
 // Runs the game as its window does: keys through Input, frames through Game.Step.
 static class GameHarness
 {
-	public static MyGame NewGame()
+	public static MyGame NewGame(string folder = null)
 	{
-		Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+		Directory.SetCurrentDirectory(folder ?? AppDomain.CurrentDomain.BaseDirectory);
 		Input.ReleaseKey(Key.UP);
 		Settings.Load();
 		MyGame.MainGame = null;
 		return new MyGame();
 	}
 
-	public static MyGame NewLevel(int level, PlayerData data = null)
+	public static MyGame NewLevel(int level, PlayerData data = null, string folder = null)
 	{
-		MyGame game = NewGame();
+		MyGame game = NewGame(folder);
 		game.SetState(MyGame.State.Playing, level, data);
 		game.Step();
 		return game;

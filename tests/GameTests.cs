@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using GXPEngine;
@@ -65,6 +66,24 @@ public class GameTests
 		Assert.Single(game.All<Enemy>());
 		Assert.Equal(5, game.All<Pickup>().Count());
 		Assert.Single(game.All<HUD>());
+
+		// A map that is not square, 8 columns by 4 rows, gets a tile for each of its 30 non-zero cells
+		string assets = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "assets");
+		Directory.CreateDirectory(assets);
+		foreach (string file in Directory.GetFiles("assets")) File.Copy(file, Path.Combine(assets, Path.GetFileName(file)));
+		File.AppendAllText(Path.Combine(assets, "settings.txt"), "\nLevel1=wide.tmx\n");
+		File.WriteAllText(Path.Combine(assets, "wide.tmx"), @"<map width=""8"" height=""4"">
+ <tileset firstgid=""1"" tilecount=""8"" columns=""4""><image source=""tiles.png""/></tileset>
+ <layer name=""Ground"" width=""8"" height=""4""><data encoding=""csv"">
+1,1,1,1,1,1,1,1,
+1,1,1,1,1,1,0,1,
+1,1,1,1,1,1,1,1,
+1,1,1,1,1,1,1,0
+</data></layer>
+ <objectgroup><object type=""Player"" x=""0"" y=""64""/><object type=""Pickup"" x=""448"" y=""0""/></objectgroup>
+</map>");
+		game = GameHarness.NewLevel(1, null, Path.GetDirectoryName(assets));
+		Assert.Equal(30, game.All<WaveTile>().Count());
 	}
 
 	[Fact]
@@ -80,6 +99,10 @@ public class GameTests
 		game.Walk(Direction.Down, 2);
 		Assert.Equal(new MapPos(2, 5), player.Body.MapPos);
 		game.Walk(Direction.Up, 0);
+		MapModel model = player.Body.MapModel;
+		// The flexible ground waves up to the hill: try Up from its trough, while the hill stands above it
+		while (model.HeightDeltaAt(new MapPos(2, 5)) >= 0) game.Step();
+		while (model.HeightDeltaAt(new MapPos(2, 5)) < 0) game.Step();
 		Input.PressKey(Key.UP);
 		game.Frames(40);
 		Input.ReleaseKey(Key.UP);
@@ -156,18 +179,24 @@ public class GameTests
 		MyGame game = GameHarness.NewLevel(1);
 		MapModel model = game.One<Player>().Body.MapModel;
 		MapMovingBody enemy = Enumerable.Range(0, 100).SelectMany(cell => model.EnemyBodiesAt(new MapPos(cell % 10, cell / 10))).Single();
+		var console = new System.IO.StringWriter();
+		System.Console.SetOut(console);
+		game.Frames(300);
+		bool stunnedWithoutWave = console.ToString().Contains("Stunned!");
+		// One shockwave, made at the trough of the level's wave under the enemy, so that wave rises with it
+		while (model.HeightDeltaAt(enemy.MapPos) > 0) game.Step();
+		while (model.HeightDeltaAt(enemy.MapPos) <= 0) game.Step();
+		game.Tap(Key.SPACE);
+		for (int frame = 0; frame < 600 && !console.ToString().Contains("Stunned!"); frame++) game.Step();
+		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		Assert.False(stunnedWithoutWave);
+		Assert.Contains("Stunned!", console.ToString());
+
 		game.Tap(Key.Q);
 		game.Frames(30);
 		MapPos stunnedAt = enemy.MapPos;
 		game.Frames(60);
 		Assert.Equal(stunnedAt, enemy.MapPos);
-
-		var console = new System.IO.StringWriter();
-		System.Console.SetOut(console);
-		for (int wave = 0; wave < 5; wave++) game.Tap(Key.SPACE);
-		for (int frame = 0; frame < 600 && !console.ToString().Contains("Stunned!"); frame++) game.Step();
-		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Contains("Stunned!", console.ToString());
 
 		game.Walk(Direction.Down, 2);
 		for (int frame = 0; frame < 3000 && game.Message() == null; frame++) {

@@ -31,6 +31,13 @@ static class GameHarness
 		for (int i = 0; i < count; i++) game.Step();
 	}
 
+	// Steps until the wave under the cell has passed its trough and rises again.
+	public static void StepToTrough(this Game game, MapModel model, Func<MapPos> cell)
+	{
+		while (model.HeightDeltaAt(cell()) >= 0) game.Step();
+		while (model.HeightDeltaAt(cell()) < 0) game.Step();
+	}
+
 	public static void Tap(this Game game, int key)
 	{
 		Input.PressKey(key);

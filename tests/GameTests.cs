@@ -101,8 +101,7 @@ public class GameTests
 		game.Walk(Direction.Up, 0);
 		MapModel model = player.Body.MapModel;
 		// The flexible ground waves up to the hill: try Up from its trough, while the hill stands above it
-		while (model.HeightDeltaAt(new MapPos(2, 5)) >= 0) game.Step();
-		while (model.HeightDeltaAt(new MapPos(2, 5)) < 0) game.Step();
+		game.StepToTrough(model, () => new MapPos(2, 5));
 		Input.PressKey(Key.UP);
 		game.Frames(40);
 		Input.ReleaseKey(Key.UP);
@@ -184,8 +183,7 @@ public class GameTests
 		game.Frames(300);
 		bool stunnedWithoutWave = console.ToString().Contains("Stunned!");
 		// One shockwave, made at the trough of the level's wave under the enemy, so that wave rises with it
-		while (model.HeightDeltaAt(enemy.MapPos) > 0) game.Step();
-		while (model.HeightDeltaAt(enemy.MapPos) <= 0) game.Step();
+		game.StepToTrough(model, () => enemy.MapPos);
 		game.Tap(Key.SPACE);
 		for (int frame = 0; frame < 600 && !console.ToString().Contains("Stunned!"); frame++) game.Step();
 		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });

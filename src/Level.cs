@@ -154,7 +154,7 @@ public class Level : GameObject
 		if (levelMap.ObjectGroups == null) Console.WriteLine ("WARNING: No object group (=no player) in level.");
 		else {
 			foreach (ObjectGroup group in levelMap.ObjectGroups) {
-				foreach (TiledObject obj in group.Objects) {
+				foreach (TiledObject obj in group.Objects ?? new TiledObject[0]) {
 					switch (obj.Type) {
 					case "Player":
 						if (p1 != null) Console.WriteLine ("WARNING: Multiple players in game!");
@@ -200,6 +200,7 @@ public class Level : GameObject
 		//Read the file
 		StreamReader input = new StreamReader (logicFile);
 		string file = input.ReadToEnd ();
+		input.Close ();
 		Console.WriteLine ("I just read:\n"+file);
 
 		// Get all integers

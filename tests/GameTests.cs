@@ -81,6 +81,7 @@ public class GameTests
 1,1,1,1,1,1,1,0
 </data></layer>
  <objectgroup><object type=""Player"" x=""0"" y=""64""/><object type=""Pickup"" x=""448"" y=""0""/></objectgroup>
+ <objectgroup name=""empty""/>
 </map>");
 		game = GameHarness.NewLevel(1, null, Path.GetDirectoryName(assets));
 		Assert.Equal(30, game.All<WaveTile>().Count());

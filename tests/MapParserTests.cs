@@ -45,6 +45,7 @@ public class MapParserTests
 		Assert.Equal(2, map.TileSets[0].Rows);
 		Assert.Equal(3, map.Layers.Length);
 		Assert.Equal("\n1,2,3,\n4,5,6\n", map.Layers[0].Data.innerXML);
+		Assert.EndsWith("Data:\n1,2,3,\n4,x,6\n", map.Layers[2].ToString());
 		TiledObject pickup = map.ObjectGroups[0].Objects[0], player = map.ObjectGroups[0].Objects[1];
 		Assert.Equal("Pickup", pickup.Type);
 		Assert.Equal(128f, pickup.Y);

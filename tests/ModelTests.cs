@@ -67,6 +67,14 @@ public class ModelTests
 		enemy.Update();
 		Assert.Equal(1, deaths);
 		Assert.Single(model.EnemyBodiesAt(new MapPos(1, 0)));
+
+		// With the player gone, an enemy still walks on
+		model.RemovePlayerBody(player);
+		enemy.TryMove(Direction.Left);
+		enemy.Update();
+		enemy.Update();
+		Assert.Equal(new MapPos(0, 0), enemy.MapPos);
+		Assert.Equal(1, deaths);
 	}
 
 	[Fact]
@@ -91,6 +99,7 @@ public class ModelTests
 		Assert.Equal(0.5f, new PointWave(0, 0).Value(0, 0, 0.25f), 4);
 		Assert.Equal(0.25f, new PointWave(0, 0).SetFallOff(0.5f).Value(1, 0, 0.35f), 4);
 		Assert.Equal(0.5f, new DirectionalWave(0).SetWaveLength(4).Value(1, 7, 0), 4);
+		Assert.Equal(0.5f, new DirectionalWave(0).Value(2.5f, 7, 0), 4);
 		var shock = new ShockWave(0, 0, 9);
 		Assert.Equal(0.5f, shock.Value(0, 0, 0.25f), 4);
 		Assert.Equal(0, shock.Value(5, 0, 0.25f));
@@ -109,6 +118,9 @@ public class ModelTests
 		Assert.Equal(Direction.None, Direction.None.Clockwise());
 		Assert.Equal(new MapPos(2, 2), new MapPos(new MapPos(2, 3), Direction.Up));
 		Assert.Equal(new MapPos(1, 3), new MapPos(new MapPos(2, 3), Direction.Left));
+		MapPos nowhere = null;
+		Assert.True(nowhere == null);
+		Assert.True(new MapPos(1, 3) != nowhere);
 		Assert.Equal(180, Direction.Down.Angle());
 	}
 }

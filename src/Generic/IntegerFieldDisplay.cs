@@ -69,6 +69,16 @@ namespace Generic
             ReDraw();
         }
 
+        /// <summary>
+        /// Destroys this instance.
+        /// </summary>
+        public override void Destroy()
+        {
+            brush.Dispose();
+            font.Dispose();
+            base.Destroy();
+        }
+
         private void ReDraw()
         {
             graphics.Clear(Color.Black);

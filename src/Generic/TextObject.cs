@@ -123,7 +123,10 @@ namespace Generic
         public TextObject SetScaleTextToFit(bool scaleToFit)
         {
             scaleTextToFit = scaleToFit;
-            // Drops the cached font so the next Update chooses one under the new setting.
+            // Drops the cached font so the next Update chooses one under the new setting; a shrunk
+            // copy is disposed, the original font is kept.
+            if (scaledFont != null && scaledFont != font)
+                scaledFont.Dispose();
             scaledFont = null;
             dirty = true;
 
@@ -198,9 +201,8 @@ namespace Generic
             if (scaledFont == null)
                 scaledFont = scaleTextToFit ? FindBestFitFont(font) : font;
 
-            // With a transparent background the canvas is not cleared before drawing.
-            if (!IsBackgroundTransparent())
-                graphics.Clear(bgColor);
+            // With a transparent background the canvas is cleared to transparent before drawing.
+            graphics.Clear(IsBackgroundTransparent() ? Color.Transparent : bgColor);
             
             SizeF textSize = _graphics.MeasureString(text, scaledFont);
             Brush brush = new SolidBrush(textColor);
@@ -210,6 +212,7 @@ namespace Generic
             float x = (width - textSize.Width) / 2 * (int)hAlign;
             float y = (height - textSize.Height) / 2 * (int)vAlign;
             graphics.DrawString(text, scaledFont, brush, x, y);
+            brush.Dispose();
 
             dirty = false;
         }

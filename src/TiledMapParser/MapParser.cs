@@ -19,12 +19,12 @@ namespace TiledMapParser
 	
 		public static Map ReadMap(string filename)
 		{
-			TextReader reader = new StreamReader(filename);
-			// Deserialize throws on malformed XML rather than returning null.
-			Map m = serial.Deserialize(reader) as Map;
-			reader.Close();
-
-			return m;
+			using (TextReader reader = new StreamReader(filename))
+			{
+				// Deserialize throws on malformed XML rather than returning null; the file is closed
+				// either way.
+				return serial.Deserialize(reader) as Map;
+			}
 		}
 
         public static void WriteMap(string filename, Map map)
@@ -141,7 +141,7 @@ namespace TiledMapParser
 		public override string ToString()
 		{
 			string op = " Layer name: " + Name;
-			op += "Properties:\n" + propertyList.ToString();
+			op += "Properties:\n" + propertyList;
 			op += "Data:" + Data.ToString();
 			return op;
 		}
@@ -179,7 +179,7 @@ namespace TiledMapParser
 		public override string ToString()
 		{
 			string op = "Object group: Name: " + Name + " Objects:\n";
-			foreach (TiledObject to in Objects)
+			foreach (TiledObject to in Objects ?? new TiledObject[0])
 				op += to.ToString();
 			return op;
 		}

@@ -179,7 +179,7 @@ namespace Waves.Model
 		/// Handles game-level logic.  Player death for now.
 		/// </summary>
 		public void MovingBodyEntered(object movingBody, MapPos pos) {
-			if(movingBody != _playerBody && _playerBody.MapPos != pos) {
+			if(_playerBody == null || movingBody != _playerBody && _playerBody.MapPos != pos) {
 				return;
 			}
 			

@@ -37,11 +37,11 @@ namespace Waves.Model
 		}
 
 		public static bool operator == (MapPos p1, MapPos p2) {
-			return p1.Equals(p2);
+			return object.Equals(p1, p2);
 		}
 
 		public static bool operator != (MapPos p1, MapPos p2) {
-			return !p1.Equals(p2);
+			return !object.Equals(p1, p2);
 		}
 	}
 

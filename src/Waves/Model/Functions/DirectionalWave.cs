@@ -21,6 +21,7 @@ namespace Waves.Model.Functions
 			this._dy = Mathf.Sin(angle);
 			this._frequency = 1;
 			this._amplitude = 0.5f;
+			this._waveLength = 10;
 		}
 		
 		public DirectionalWave SetFrequency(float frequency) {

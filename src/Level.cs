@@ -133,14 +133,14 @@ public class Level : GameObject
 			AddChild (isoLine [line]);
 		}
 
-		for (int first=0; first<cols; first++) {
-			for (int second=0; second<rows; second++) {
+		for (int col=0; col<cols; col++) {
+			for (int row=0; row<rows; row++) {
 				for (int z=0; z<numGrids; z++) {
-					if (grids [z] [first, second] != 0) {
-						WaveTile waveTile = new WaveTile (mapModel, first, second, z, "assets/"+levelMap.TileSets[0].Image.FileName, levelMap.TileSets[0].Columns, levelMap.TileSets[0].Rows);
-						waveTile.SetFrame (grids [z] [first, second] - 1);
-						isoLine [first + second].AddChild (waveTile);
-						waveTile.x = first * 64 - second * 64;
+					if (grids [z] [col, row] != 0) {
+						WaveTile waveTile = new WaveTile (mapModel, col, row, z, "assets/"+levelMap.TileSets[0].Image.FileName, levelMap.TileSets[0].Columns, levelMap.TileSets[0].Rows);
+						waveTile.SetFrame (grids [z] [col, row] - 1);
+						isoLine [col + row].AddChild (waveTile);
+						waveTile.x = col * 64 - row * 64;
 					}
 				}
 			}

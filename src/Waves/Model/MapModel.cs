@@ -25,7 +25,7 @@ namespace Waves.Model
 			get { return _time; }
 			set {
 				_time = value;
-				while(_tempFunctions.Count > 0 && _tempFunctions[0]._deathTime < _time) {
+				while(_tempFunctions.Count > 0 && _tempFunctions[0].DeathTime < _time) {
 					Console.WriteLine("Removing temp function");
 					_tempFunctions.RemoveAt(0);
 				}
@@ -97,7 +97,7 @@ namespace Waves.Model
 		public void AddTempFunction(Functions.TempFunction2D function) {
 			TempFunctionRecord tfr = new TempFunctionRecord(function, Time);
 			int i = 0;
-			while(i < _tempFunctions.Count && tfr._deathTime > _tempFunctions[i]._deathTime) {
+			while(i < _tempFunctions.Count && tfr.DeathTime > _tempFunctions[i].DeathTime) {
 				i++;
 			}
 			Console.WriteLine("Inserting temp function at index {0}", i);

@@ -6,7 +6,7 @@ namespace Waves.Model
 	class TempFunctionRecord : Functions.Function2D {
 		private float _birthTime;
 		private Functions.TempFunction2D _tempFun;
-		public float _deathTime { get { return _birthTime + _tempFun.Lifetime; } }
+		public float DeathTime { get { return _birthTime + _tempFun.Lifetime; } }
 		
 		public TempFunctionRecord(Functions.TempFunction2D tempFun, float now) {
 			this._birthTime = now;

@@ -22,7 +22,7 @@ class Grid
 			boundaryTile = 0;
 		}
 		if (tiledLayer.HasProperty ("BoundaryWidth", "int")) {
-			boundaryWidth = (short)tiledLayer.GetIntProperty ("BoundaryWidth", 1);
+			boundaryWidth = tiledLayer.GetIntProperty ("BoundaryWidth", 1);
 		} else {
 			boundaryWidth = 0;
 		}

@@ -26,7 +26,6 @@ class MapModelMibelio
 	}
 
 	public float GetGroundHeight(int row, int col) {
-		float modRowCol = row + col;
 		return baseHeight [row, col] + GetHeightModifier (row, col);
 	}
 	public float GetGroundHeight(float row, float col) {

@@ -64,7 +64,7 @@ namespace Generic
                 // Option i maps to the key code Key.ONE + i, so option 0 answers key 1 and option
                 // 2 answers key 3; disabled options ignore their key.
                 if (!choiceMade && options[i].Enabled
-                    && Input.GetKeyDown((int)Key.ONE + i))
+                    && Input.GetKeyDown(Key.ONE + i))
                 {
                     choiceMade = true;
                     HandleChoice(i);

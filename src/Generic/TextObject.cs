@@ -158,7 +158,7 @@ namespace Generic
             // Margins are added on both sides: text 93.4 wide with a margin of 3 gives a width of
             // Ceiling(99.4), which is 100.
             SizeF size = graphics.MeasureString(text, font);
-            return new TextObject((int)Mathf.Ceiling(size.Width + margins.Width * 2), (int)Mathf.Ceiling(size.Height + margins.Height * 2), text, font);
+            return new TextObject(Mathf.Ceiling(size.Width + margins.Width * 2), Mathf.Ceiling(size.Height + margins.Height * 2), text, font);
         }
 
         /// <summary>

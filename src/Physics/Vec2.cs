@@ -261,12 +261,12 @@ namespace Physics {
 		//** Convert degrees to radians
 		public static float Deg2Rad(float deg) {
 			// The arithmetic runs in double and is narrowed to float.
-			return (float)((float)deg/180*Math.PI);
+			return (float)(deg/180*Math.PI);
 		}
 
 		//** Convert radians to degrees
 		public static float Rad2Deg(float rad) {
-			return (float)((float)rad/Math.PI*180);
+			return (float)(rad/Math.PI*180);
 		}
 
 		//** Create a vector by angle in radians
